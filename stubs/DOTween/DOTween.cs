@@ -52,7 +52,11 @@ namespace DG.Tweening
         internal static void Step(float dt)
         {
             foreach (Tween t in tweens.ToList())
-                if (tweens.Contains(t) && !t.Step(dt)) tweens.Remove(t);
+            {
+                bool alive = false;
+                if (tweens.Contains(t)) Engine.Guard(() => alive = t.Step(dt));
+                if (!alive) tweens.Remove(t);
+            }
         }
 
         internal static Tween To(Transform target, float duration, Func<Action<float>> begin)

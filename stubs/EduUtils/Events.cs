@@ -31,6 +31,7 @@ namespace EduUtils.Events
         }
     }
 
+    // A tap raises DOWN, UP and CLICK; ENTER and EXIT only while hover events are captured.
     public class MouseEventSystem : MonoBehaviour
     {
         public event Action<GameObject, MouseEventType> MouseEvent;
@@ -38,7 +39,6 @@ namespace EduUtils.Events
         internal virtual void Raise(MouseEventType type) { MouseEvent?.Invoke(gameObject, type); }
 
         void OnMouseDown() { Raise(MouseEventType.DOWN); }
-        void OnMouseDrag() { Raise(MouseEventType.PRESSED); }
         void OnMouseUp() { Raise(MouseEventType.UP); }
         void OnMouseUpAsButton() { Raise(MouseEventType.CLICK); }
         void OnMouseEnter() { if (MouseEventProccessor.Instance.captureMouseMouveEvents) Raise(MouseEventType.ENTER); }

@@ -47,6 +47,7 @@ namespace EduUtils.Interface
         public class Navigator : MonoBehaviour
         {
             static Navigator instance;
+            long requested;
             public string sceneToLoad { get; private set; } = "";
             public string currentScene { get { return SceneManager.current; } }
 
@@ -61,11 +62,15 @@ namespace EduUtils.Interface
                 return instance;
             }
 
-            public void LoadLevel(string name) { sceneToLoad = name; }
+            public void LoadLevel(string name)
+            {
+                sceneToLoad = name;
+                requested = Engine.frames;
+            }
 
             void Update()
             {
-                if (sceneToLoad == "") return;
+                if (sceneToLoad == "" || requested == Engine.frames) return;
                 SceneManager.LoadScene(sceneToLoad);
                 sceneToLoad = "";
             }
