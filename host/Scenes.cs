@@ -2,10 +2,12 @@
 // field values that the scripts use; clickables get a 1 x 1 BoxCollider2D at their own place.
 using System;
 using System.Linq;
+using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Interface.CapitolInterface;
 using EduUtils.Interface.Navigation;
 using EduUtils.Interface.VirtualRevista.Areas.Internal;
+using EduUtils.Visual;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,6 +20,7 @@ public static partial class Scenes
         SceneManager.Register("VideoPlayer", () => Obj("video player").AddComponent<MoviePlayer>());
         SceneManager.Register("endGame", EndGame);
         SceneManager.Register("Book", Book);
+        SceneManager.Register("cap1game1", FindRooms);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
@@ -34,6 +37,20 @@ public static partial class Scenes
         GameObject g = Obj(name, parent, x, y, active);
         g.AddComponent<BoxCollider2D>();
         return g;
+    }
+
+    // What every game has: the close button and its lives.
+    public static LifeHUD Game(int lives)
+    {
+        Clickable("close", null, 8, 4.5f).AddComponent<GeografieGameCloseButton>();
+        GameObject hud = Obj("lives", null, -8, 4.5f);
+        for (int i = 1; i <= lives; i++) Obj("life" + i, hud, i - 1, 0);
+        return hud.AddComponent<LifeHUD>();
+    }
+
+    public static ParticleSystemCleaner Effect(string name)
+    {
+        return Engine.MakePrefab(Obj(name).AddComponent<ParticleSystemCleaner>());
     }
 
     public static AudioClip Clip(string name, float length = 1) { return new AudioClip { name = name, length = length }; }
