@@ -21,6 +21,7 @@ public static partial class Scenes
         SceneManager.Register("endGame", EndGame);
         SceneManager.Register("Book", Book);
         SceneManager.Register("cap1game1", FindRooms);
+        SceneManager.Register("cap1game2", TreasureFinder);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
@@ -52,6 +53,16 @@ public static partial class Scenes
     {
         return Engine.MakePrefab(Obj(name).AddComponent<ParticleSystemCleaner>());
     }
+
+    // An ObjectSequence whose children bear the names given.
+    public static ObjectSequence Sequence(string name, GameObject parent, float x, float y, params string[] children)
+    {
+        GameObject g = Obj(name, parent, x, y);
+        foreach (string child in children) Obj(child, g);
+        return g.AddComponent<ObjectSequence>();
+    }
+
+    public static readonly string[] Digits = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
 
     public static AudioClip Clip(string name, float length = 1) { return new AudioClip { name = name, length = length }; }
     public static AudioClip[] Clips(string name, int count) { return Enumerable.Range(1, count).Select(i => Clip(name + i)).ToArray(); }
