@@ -22,6 +22,7 @@ public static partial class Scenes
         SceneManager.Register("Book", Book);
         SceneManager.Register("cap1game1", FindRooms);
         SceneManager.Register("cap1game2", TreasureFinder);
+        SceneManager.Register("cap2game1", PlanetHopping);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)

@@ -101,12 +101,10 @@ namespace EduUtils.GameUtil
 
     public static class Geom
     {
-        // Applies force toward to for one physics step, on a body of mass 1.
+        // Launches obj from rest toward to: force pushes a body of mass 1 for one physics step.
         public static void launchObj(GameObject obj, Vector3 from, Vector3 to, float force)
         {
-            Rigidbody2D body = obj.GetComponent<Rigidbody2D>();
-            Vector2 direction = ((Vector2)(to - from)).normalized;
-            body.velocity = new Vector2(body.velocity.x + direction.x * force * Time.deltaTime, body.velocity.y + direction.y * force * Time.deltaTime);
+            obj.GetComponent<Rigidbody2D>().velocity = force * Time.deltaTime * ((Vector2)(to - from)).normalized;
         }
     }
 
