@@ -88,7 +88,8 @@ public static class Program
     {
         if (!g.activeInHierarchy) return;
         SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
-        Console.WriteLine(new string(' ', 2 * depth) + g.name + (sprite != null && !sprite.enabled ? " (hidden)" : ""));
+        Animator animator = g.GetComponent<Animator>();
+        Console.WriteLine(new string(' ', 2 * depth) + g.name + (sprite != null && !sprite.enabled ? " (hidden)" : "") + (animator != null && animator.enabled ? " (animated)" : ""));
         foreach (Transform child in g.transform)
             Look(child.gameObject, depth + 1);
     }

@@ -23,6 +23,7 @@ public static partial class Scenes
         SceneManager.Register("cap1game1", FindRooms);
         SceneManager.Register("cap1game2", TreasureFinder);
         SceneManager.Register("cap2game1", PlanetHopping);
+        SceneManager.Register("cap2game2", WeatherForecast);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
