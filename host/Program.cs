@@ -84,9 +84,10 @@ public static class Program
             Collect(child.gameObject, path, name, found);
     }
 
+    // What a player sees: active objects not shrunk to nothing.
     static void Look(GameObject g, int depth)
     {
-        if (!g.activeInHierarchy) return;
+        if (!g.activeInHierarchy || g.transform.lossyScale.x == 0 || g.transform.lossyScale.y == 0) return;
         SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
         Animator animator = g.GetComponent<Animator>();
         Console.WriteLine(new string(' ', 2 * depth) + g.name + (sprite != null && !sprite.enabled ? " (hidden)" : "") + (animator != null && animator.enabled ? " (animated)" : ""));

@@ -24,6 +24,7 @@ public static partial class Scenes
         SceneManager.Register("cap1game2", TreasureFinder);
         SceneManager.Register("cap2game1", PlanetHopping);
         SceneManager.Register("cap2game2", WeatherForecast);
+        SceneManager.Register("cap3game1", RiverSailing);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
@@ -56,12 +57,14 @@ public static partial class Scenes
         return Engine.MakePrefab(Obj(name).AddComponent<ParticleSystemCleaner>());
     }
 
-    // An ObjectSequence whose children bear the names given.
+    // An ObjectSequence whose children bear the names given, showing the first.
     public static ObjectSequence Sequence(string name, GameObject parent, float x, float y, params string[] children)
     {
         GameObject g = Obj(name, parent, x, y);
         foreach (string child in children) Obj(child, g);
-        return g.AddComponent<ObjectSequence>();
+        var sequence = g.AddComponent<ObjectSequence>();
+        sequence.setCurrentChildIndex(0);
+        return sequence;
     }
 
     public static readonly string[] Digits = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
