@@ -25,6 +25,7 @@ public static partial class Scenes
         SceneManager.Register("cap2game1", PlanetHopping);
         SceneManager.Register("cap2game2", WeatherForecast);
         SceneManager.Register("cap3game1", RiverSailing);
+        SceneManager.Register("cap3game2", RecreateMap);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
