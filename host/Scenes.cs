@@ -26,6 +26,7 @@ public static partial class Scenes
         SceneManager.Register("cap2game2", WeatherForecast);
         SceneManager.Register("cap3game1", RiverSailing);
         SceneManager.Register("cap3game2", RecreateMap);
+        SceneManager.Register("cap4game1", NameCities);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)

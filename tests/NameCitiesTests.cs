@@ -1,0 +1,59 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class NameCitiesTests
+{
+    static string Asked(Session s) { return s.Look().Single(l => l.StartsWith("find ")).Substring(5); }
+
+    // Finds count cities, then lets the clock run out and shows the final text.
+    static string[] ScoreAndWait(int count)
+    {
+        var s = new Session("cap4game1");
+        for (int i = 0; i < count; i++) s.Do("click " + Asked(s), "wait 1.1");
+        s.Do("wait 60");
+        return s.Look().SkipWhile(l => !l.StartsWith("final text")).ToArray();
+    }
+
+    [Fact]
+    public void FindingEveryCityWins()
+    {
+        var s = new Session("cap4game1");
+        string played = "";
+        for (int city = 0; city < 15; city++)
+        {
+            string name = Asked(s);
+            played += s.Do("click " + name);
+            Assert.Equal(new[] { name, "found" }, s.Look(name));
+            Assert.Contains(name + " label", s.Look());
+            played += s.Do("wait 1.1");
+        }
+        Assert.Equal(3, Regex.Matches(played, "Change map").Count);
+        Assert.Contains("Change map\nEND GAME GOOD\nscene: endGame", played);
+        Assert.Contains("good icon", s.Look());
+    }
+
+    [Fact]
+    public void WrongCitiesLoseEveryLife()
+    {
+        var s = new Session("cap4game1");
+        string asked = Asked(s);
+        string[] wrong = new[] { "Cluj", "Iasi", "Brasov", "Sibiu", "Oradea" }.Where(c => c != asked).Take(3).ToArray();
+        string played = s.Do(wrong.Select(c => "click " + c).Append("wait 0.1").ToArray());
+        Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
+        Assert.Contains("END GAME BAD\nscene: endGame", played);
+        Assert.Contains("bad icon", s.Look());
+    }
+
+    [Fact]
+    public void Rules()
+    {
+        var s = new Session("cap4game1");
+        string wrong = Asked(s) == "Cluj" ? "Iasi" : "Cluj";
+        s.Do("click " + wrong, "click " + wrong);
+        Assert.Equal(3, s.Look("lives").Length);
+
+        Assert.Equal(new[] { "final text score one" }, ScoreAndWait(1));
+        Assert.Equal(new[] { "final text", "ones", "3" }, ScoreAndWait(3));
+    }
+}
