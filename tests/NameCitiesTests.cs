@@ -4,7 +4,16 @@ using Xunit;
 
 public class NameCitiesTests
 {
+    static readonly string[][] Maps = { new[] { "Cluj", "Iasi", "Brasov", "Sibiu", "Oradea" }, new[] { "Paris", "Lyon", "Nantes", "Lille", "Nice" }, new[] { "Rome", "Milan", "Turin", "Naples", "Genoa" } };
+
     static string Asked(Session s) { return s.Look().Single(l => l.StartsWith("find ")).Substring(5); }
+
+    // The other cities on the map shown.
+    static string[] Wrong(Session s)
+    {
+        string asked = Asked(s);
+        return Maps.Single(m => m.Contains(asked)).Where(c => c != asked).ToArray();
+    }
 
     // Finds count cities, then lets the clock run out and shows the final text.
     static string[] ScoreAndWait(int count)
@@ -37,9 +46,7 @@ public class NameCitiesTests
     public void WrongCitiesLoseEveryLife()
     {
         var s = new Session("cap4game1");
-        string asked = Asked(s);
-        string[] wrong = new[] { "Cluj", "Iasi", "Brasov", "Sibiu", "Oradea" }.Where(c => c != asked).Take(3).ToArray();
-        string played = s.Do(wrong.Select(c => "click " + c).Append("wait 0.1").ToArray());
+        string played = s.Do(Wrong(s).Take(3).Select(c => "click " + c).Append("wait 0.1").ToArray());
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
         Assert.Contains("END GAME BAD\nscene: endGame", played);
         Assert.Contains("bad icon", s.Look());
@@ -49,7 +56,7 @@ public class NameCitiesTests
     public void Rules()
     {
         var s = new Session("cap4game1");
-        string wrong = Asked(s) == "Cluj" ? "Iasi" : "Cluj";
+        string wrong = Wrong(s)[0];
         s.Do("click " + wrong, "click " + wrong);
         Assert.Equal(3, s.Look("lives").Length);
 
