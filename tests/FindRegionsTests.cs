@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class FindRegionsTests
+{
+    static readonly string[] Stars = { "Ardeal", "Banat", "Crisana", "Dobrogea", "Moldova", "Muntenia", "Oltenia", "Bucovina" };
+
+    // The star names the boxes show.
+    static List<string> Named(Session s)
+    {
+        var names = new List<string>();
+        foreach (string box in new[] { "box1", "box2" })
+        {
+            string[] seen = s.Look(box);
+            int at = System.Array.IndexOf(seen, "name");
+            if (at >= 0) names.Add(seen[at + 1]);
+        }
+        return names;
+    }
+
+    static string WaitForName(Session s)
+    {
+        for (int i = 0; i < 100 && Named(s).Count == 0; i++) s.Do("wait 0.1");
+        return Named(s)[0];
+    }
+
+    [Fact]
+    public void ScoringEnoughStarsWins()
+    {
+        var s = new Session("cap4game2");
+        string played = "";
+        for (int i = 0; i < 3000 && !played.Contains("scene: endGame"); i++)
+            played += s.Do(Named(s).Select(n => "click " + n).Append("wait 0.1").ToArray());
+        Assert.Equal(30, Regex.Matches(played, "GOOD CLICK").Count);
+        Assert.DoesNotContain("BAD", played);
+        Assert.Contains("END GAME GOOD\nscene: endGame", played);
+        Assert.Contains("good icon", s.Look());
+    }
+
+    [Fact]
+    public void StarsNamedInNoBoxLoseEveryLife()
+    {
+        var s = new Session("cap4game2");
+        string played = s.Do("click Ardeal", "click Banat", "click Crisana", "wait 0.1");
+        Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
+        Assert.Contains("END GAME BAD\nscene: endGame", played);
+        Assert.Contains("bad icon", s.Look());
+    }
+
+    [Fact]
+    public void Rules()
+    {
+        var s = new Session("cap4game2");
+        string star = WaitForName(s);
+        Assert.Equal("GOOD CLICK\n", s.Do("click " + star));
+        Assert.Equal(new[] { star, "scored", "mark" }, s.Look(star));
+        Assert.DoesNotContain(star, Named(s));
+        Assert.Equal("", s.Do("click " + star));
+        s.Do("wait 10.1");
+        Assert.Equal(new[] { star, "star" }, s.Look(star));
+        Assert.Contains("CLICK", s.Do("click " + star));
+
+        var other = new Session("cap4game2");
+        WaitForName(other);
+        string unnamed = Stars.First(n => !Named(other).Contains(n));
+        Assert.Equal("BAD CLICK\n", other.Do("click " + unnamed));
+        Assert.Equal(3, other.Look("lives").Length);
+    }
+}
