@@ -29,6 +29,7 @@ public static partial class Scenes
         SceneManager.Register("cap4game1", NameCities);
         SceneManager.Register("cap4game2", FindRegions);
         SceneManager.Register("cap5game1", FindRegionByCarNumber);
+        SceneManager.Register("cap5game2", NameEuropeanCountries);
     }
 
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
