@@ -32,8 +32,7 @@ public class FindRegionByCarNumberTests
         Assert.Equal(new[] { "final text", "score", "tens", "1", "ones", "5" }, s.Look("final text"));
         played += s.Do("wait 5.1");
         Assert.Equal(15, Regex.Matches(played, "GOOD CLICK").Count);
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
     }
 
     [Fact]

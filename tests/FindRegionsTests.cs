@@ -35,8 +35,7 @@ public class FindRegionsTests
             played += s.Do(Named(s).Select(n => "click " + n).Append("wait 0.1").ToArray());
         Assert.Equal(30, Regex.Matches(played, "GOOD CLICK").Count);
         Assert.DoesNotContain("BAD", played);
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -45,8 +44,7 @@ public class FindRegionsTests
         var s = new Session("cap4game2");
         string played = s.Do("click Ardeal", "click Banat", "click Crisana", "wait 0.1");
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played);
-        Assert.Contains("bad icon", s.Look());
+        s.AssertEnded(played, false);
     }
 
     [Fact]

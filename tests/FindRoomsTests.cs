@@ -26,8 +26,7 @@ public class FindRoomsTests
             Assert.Contains("done", s.Look("btn_room_" + i));
             played += s.Do("wait 1.1");
         }
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -37,8 +36,7 @@ public class FindRoomsTests
         s.Do("click btn_room_1");
         string played = s.Do(Rooms.Where(r => r != Clue(s)).Select(r => "click " + r).Concat(new[] { "wait 0.1" }).ToArray());
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played);
-        Assert.Contains("bad icon", s.Look());
+        s.AssertEnded(played, false);
     }
 
     [Fact]

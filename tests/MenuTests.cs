@@ -47,8 +47,7 @@ public class MenuTests
         Assert.Contains("scene: VideoPlayer\nmovie: cap2part1.mp4\nscene: Interface", played);
         Assert.Contains("chapter2", s.Look("panel"));
 
-        Assert.Contains("movie: c2i2.mp4", s.Do("click game2", "wait 0.1"));
-        Assert.Equal("cap2game2", MovieConfig.nextScene);
+        Assert.Contains("scene: VideoPlayer\nmovie: c2i2.mp4\nscene: cap2game2", s.Do("click game2", "wait 2.1"));
     }
 
     [Fact]

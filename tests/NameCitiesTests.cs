@@ -38,8 +38,8 @@ public class NameCitiesTests
             played += s.Do("wait 1.1");
         }
         Assert.Equal(3, Regex.Matches(played, "Change map").Count);
-        Assert.Contains("Change map\nEND GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        Assert.Contains("Change map\nEND GAME GOOD", played);
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -48,8 +48,7 @@ public class NameCitiesTests
         var s = new Session("cap4game1");
         string played = s.Do(Wrong(s).Take(3).Select(c => "click " + c).Append("wait 0.1").ToArray());
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played);
-        Assert.Contains("bad icon", s.Look());
+        s.AssertEnded(played, false);
     }
 
     [Fact]

@@ -44,8 +44,7 @@ public class NameEuropeanCountriesTests
             played += s.Do("wait 0.2");
         }
         Assert.DoesNotContain("BAD", played);
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -57,8 +56,7 @@ public class NameEuropeanCountriesTests
         played += s.Do("click " + Buttons(s, target, true)[0], "wait 1.1");
         played += s.Do("click " + Buttons(s, Blinking(s), false)[0], "wait 0.1");
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played);
-        Assert.Contains("bad icon", s.Look());
+        s.AssertEnded(played, false);
     }
 
     [Fact]

@@ -82,8 +82,7 @@ public class PlanetHoppingTests
             played += Hop(s, at + 1 < Route.Length ? Route[at + 1] : Program.Find("neptune") != null ? "neptune" : "black hole");
         }
         Assert.True(Regex.Matches(played, "Planet landed").Count >= 10, played);
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
         Assert.Equal(59, cameraRight);
     }
 
@@ -94,7 +93,7 @@ public class PlanetHoppingTests
         cameraLeft = 0;
         string played = Hop(s, "sun") + Hop(s, "sun") + Hop(s, "sun");
         Assert.Equal(3, Regex.Matches(played, "BAD HIT").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played);
+        s.AssertEnded(played, false);
         Assert.Equal(0, cameraLeft);
     }
 

@@ -31,8 +31,8 @@ public class RecreateMapTests
             played += s.Do("wait 10");
         }
         Assert.Equal(10, Regex.Matches(played, "GOOD CLICK").Count);
-        Assert.Contains("Load next level\nEND GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        Assert.Contains("Load next level\nEND GAME GOOD", played);
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -41,8 +41,7 @@ public class RecreateMapTests
         var s = new Session("cap3game2");
         string played = s.Do(Choices(s, Target(s), false).Select(c => "click " + c).Append("wait 0.1").ToArray());
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played);
-        Assert.Contains("bad icon", s.Look());
+        s.AssertEnded(played, false);
     }
 
     [Fact]

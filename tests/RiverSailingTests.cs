@@ -26,8 +26,7 @@ public class RiverSailingTests
         string[] asked = Regex.Matches(played, "River to find: (.+)").Select(m => m.Groups[1].Value).ToArray();
         Assert.Equal(9, asked.Distinct().Count());
         Assert.DoesNotContain("BAD", played);
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -42,8 +41,8 @@ public class RiverSailingTests
         Assert.Equal(river, River(played));
         played += s.Do("wait 15.1");
         Assert.Equal(2, Regex.Matches(played, "BAD CLICK").Count);
-        Assert.Contains("TIME UP\nEND GAME BAD\nscene: endGame", played);
-        Assert.Contains("bad icon", s.Look());
+        Assert.Contains("TIME UP\nEND GAME BAD", played);
+        s.AssertEnded(played, false);
     }
 
     [Fact]

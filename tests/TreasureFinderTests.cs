@@ -39,8 +39,7 @@ public class TreasureFinderTests
         }
         Assert.Equal(5, Regex.Matches(played, "CHEST FOUND!").Count);
         Assert.DoesNotContain("BAD", played);
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -51,8 +50,7 @@ public class TreasureFinderTests
         for (int i = 0; i < 3; i++)
             played += Step(s, Instruction(s).key == "UpArrow" ? "D" : "W");
         Assert.Equal(3, Regex.Matches(played, "BAD DIRECTION").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played + s.Do("wait 0.1"));
-        Assert.Contains("bad icon", s.Look());
+        s.AssertEnded(played + s.Do("wait 0.1"), false);
     }
 
     [Fact]

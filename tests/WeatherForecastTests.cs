@@ -44,8 +44,7 @@ public class WeatherForecastTests
         }
         Assert.DoesNotContain("BAD", played);
         Assert.Equal(8, Regex.Matches(played, "Zone: ").Count);
-        Assert.Contains("END GAME GOOD\nscene: endGame", played);
-        Assert.Contains("good icon", s.Look());
+        s.AssertEnded(played, true);
     }
 
     [Fact]
@@ -55,7 +54,7 @@ public class WeatherForecastTests
         int zone = Forecast(s.Start)[0];
         string played = s.Do(new[] { "wait 2.1" }.Concat(Enumerable.Range(0, 8).Where(z => z != zone).Take(3).Select(z => "click zone" + z)).Append("wait 0.1").ToArray());
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
-        Assert.Contains("END GAME BAD\nscene: endGame", played);
+        s.AssertEnded(played, false);
     }
 
     [Fact]
