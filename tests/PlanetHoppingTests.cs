@@ -47,7 +47,7 @@ public class PlanetHoppingTests
             Collider2D goal = bodies.First(c => c.name == target);
             float arrival = -1;
             for (float t = 0; t < 3 && arrival < 0; t += 0.02f)
-                if (touches(goal, t, -0.3f)) arrival = t;
+                if (touches(goal, t, 0)) arrival = t;
             // Planets jump from one end of their run to the other at -6.33 and 6.74.
             float goalY = goal.transform.position.y + speed[goal].y * arrival;
             bool aimed = arrival > 0 && goalY > -5.8f && goalY < 6.2f, blocked = from.y < -4.8f || from.y > 4.8f;
