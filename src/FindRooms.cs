@@ -116,7 +116,7 @@ public class FindRooms : GeografieGameScript
                     buttonClicked.transform.GetChild(2).gameObject.SetActive(false);
                     buttonClicked = null;
                     roomToFindIndex = -1;
-                    // Wrong guesses are tracked per prompt and cleared here.
+                    // Wrong guesses are tracked per prompt: cleared here and when a prompt is chosen.
                     clickedRooms = new List<GameObject>();
                     score += 1;
 
@@ -173,6 +173,7 @@ public class FindRooms : GeografieGameScript
                 string[] result = target.name.Split('_');
                 int buttonIndex = int.Parse(result[2]);
                 roomToFindIndex = buttonIndex;
+                clickedRooms = new List<GameObject>();
                 ButtonController bController = target.GetComponent<ButtonController>();
                 foreach (ObjectSequence os in roomTexts)
                 {

@@ -55,6 +55,10 @@ public class FindRoomsTests
 
         s.Do("click hall", "click hall");
         Assert.Equal(2, s.Look("lives").Length - 1);
+        // A room guessed wrong on one clue is accepted as the answer of the next.
+        s.Do("click btn_room_3");
+        Assert.Contains("GOOD CLICK", s.Do("click hall"));
+        Assert.Contains("furniture", s.Look("hall"));
 
         Assert.Equal("scene: Interface\ngame services ready: True\n", s.Do("click close", "click close", "wait 0.1"));
     }
