@@ -333,9 +333,6 @@ public class WeatherForecast : GeografieGameScript
 
                             presenterAnimator.enabled = true;
                             presenterSpeech.Play();
-                            // StopPresenterTalk calls CancelInvoke, which also clears any other
-                            // pending Invoke on this component, including StartGame and
-                            // ActivateTemperatureBox.
                             Invoke("StopPresenterTalk", presenterSpeech.Length);
                         }
                     }
@@ -356,9 +353,8 @@ public class WeatherForecast : GeografieGameScript
     /// </summary>
     private void StopPresenterTalk()
     {
-        // Cancels every pending Invoke on this object, not just this one; when called early from
-        // OKButtonClicked it also drops any scheduled StartGame.
-        CancelInvoke();
+        // Cancels only a pending call of this one, so the round's other scheduled steps still run.
+        CancelInvoke("StopPresenterTalk");
         presenterSpeech.Stop();
         presenterSpeech = null;
 

@@ -19,10 +19,10 @@ public class WeatherForecastTests
         return Enumerable.Range(1, 3).Select(i => "symbol" + i).First(b => s.Look(b).Contains(Weathers[weather]) == right && s.Look(b).Length > 1);
     }
 
-    // Waits out the speech, clicks the zone and the right symbol, waits for the temperature box.
-    static string OpenBox(Session s, int[] f)
+    // Waits out the speech (or does FIRST), clicks the zone and the right symbol, waits for the temperature box.
+    static string OpenBox(Session s, int[] f, string first = "wait 2.1")
     {
-        string played = s.Do("wait 2.1", "click zone" + f[0], "wait 0.6", "click " + Button(s, f[1], true));
+        string played = s.Do(first, "click zone" + f[0], "wait 0.6", "click " + Button(s, f[1], true));
         for (int i = 0; i < 200 && Program.Find("plus") == null; i++) played += s.Do("wait 0.1");
         return played;
     }
@@ -55,6 +55,19 @@ public class WeatherForecastTests
         string played = s.Do(new[] { "wait 2.1" }.Concat(Enumerable.Range(0, 8).Where(z => z != zone).Take(3).Select(z => "click zone" + z)).Append("wait 0.1").ToArray());
         Assert.Equal(3, Regex.Matches(played, "BAD CLICK").Count);
         s.AssertEnded(played, false);
+    }
+
+    // The replayed speech ends while the symbol flies to its zone: the box still opens and the round ends.
+    [Fact]
+    public void RelistenKeepsTheRound()
+    {
+        var s = new Session("cap2game2");
+        int[] f = Forecast(s.Start);
+        s.Do("wait 2.1");
+        OpenBox(s, f, "click relisten");
+        string played = Set(s, 0, f[2]) + s.Do("click ok", "wait 1.1");
+        Assert.Contains("GOOD CLICK", played);
+        Assert.Contains("Zone: ", played);
     }
 
     [Fact]

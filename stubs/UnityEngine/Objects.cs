@@ -80,6 +80,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.time + time, -1)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.time + time, repeatRate)); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(c => c.owner == this); }
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.owner == this && c.method == methodName); }
     }
 
     public class ScriptableObject : Object
