@@ -150,6 +150,7 @@ public static partial class Scenes
                 var area = Obj(side.ToString().ToLower() + (i + 1)).AddComponent<ClickablePageArea>();
                 area.InitArea(new Rect(side == DrawnArea.PageSide.Left ? -4 : 1, 1 - 2 * i, 2, 1.5f), metadata.Generate(new DrawnArea { Side = side }, 4, i));
                 area.OnAreaClick += data => Debug.Log("area: " + data);
+                area.OnAreaOver += data => Debug.Log("over: " + data);
             }
     }
 }

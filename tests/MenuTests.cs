@@ -76,10 +76,10 @@ public class MenuTests
         s.Do("hover right1");
         SpriteRenderer area = Program.Find("right1").GetComponent<SpriteRenderer>();
         Assert.Equal(0.25f, area.color.a);
-        s.Do("hover left2");
+        Assert.Equal("over: 4_2\n", s.Do("hover left2"));
         Assert.Equal(0f, area.color.a);
         Assert.Equal(0.25f, Program.Find("left2").GetComponent<SpriteRenderer>().color.a);
-        Assert.Equal("area: 5_1\n", s.Do("click right1"));
-        Assert.Equal("area: 4_2\n", s.Do("click left2"));
+        Assert.Equal("over: 5_1\narea: 5_1\n", s.Do("click right1"));
+        Assert.Equal("over: 4_2\narea: 4_2\n", s.Do("click left2"));
     }
 }
