@@ -61,7 +61,7 @@ public static partial class Scenes
         }
         GameObject nearEnd = Body("rock near end", null, 65, -3, 0.5f);
         nearEnd.AddComponent<MoveRocks>();
-        game.nearEndRocks = new[] { nearEnd, Belt("belt top", 30, 8.5f, 100, 1), Belt("belt bottom", 30, -8.5f, 100, 1), Belt("belt end", 80, 0, 1, 18) };
+        game.nearEndRocks = new[] { nearEnd, Belt("belt top", 30, 8.5f, 100, 1), Belt("belt bottom", 30, -8.5f, 100, 1), Belt("belt end", 80, 0, 1, 18), Belt("belt start", -20, 0, 1, 18) };
 
         game.goodEffectPrefab = Effect("sparkles");
         game.explosionEffectPrefab = Effect("explosion");

@@ -54,6 +54,12 @@ public static class Program
             case "wait":
                 Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                 break;
+            case "where":
+                List<GameObject> all = FindAll(arg);
+                if (all.Count == 0) Console.WriteLine("no active object " + arg);
+                foreach (GameObject g in all)
+                    Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.00}, {2:0.00})", arg, g.transform.position.x, g.transform.position.y));
+                break;
             case "look":
                 GameObject under = arg == null ? null : Find(arg);
                 if (arg != null && under == null) { Console.WriteLine("no active object " + arg); break; }
@@ -61,7 +67,7 @@ public static class Program
                     Look(g, 0);
                 break;
             default:
-                Console.WriteLine("commands: click NAME, hover NAME, key KEY, wait SECONDS, look [NAME]");
+                Console.WriteLine("commands: click NAME, hover NAME, key KEY, wait SECONDS, look [NAME], where NAME");
                 break;
         }
     }
@@ -69,10 +75,15 @@ public static class Program
     // The active object named so, or whose path of names ends so ("panel/left").
     public static GameObject Find(string name)
     {
+        return FindAll(name).FirstOrDefault();
+    }
+
+    static List<GameObject> FindAll(string name)
+    {
         var found = new List<GameObject>();
         foreach (GameObject root in Engine.roots)
             Collect(root, "", name, found);
-        return found.FirstOrDefault();
+        return found;
     }
 
     static void Collect(GameObject g, string path, string name, List<GameObject> found)

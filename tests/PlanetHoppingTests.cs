@@ -23,7 +23,7 @@ public class PlanetHoppingTests
     static string Hop(Session s, string target)
     {
         var last = Bodies().ToDictionary(c => c, c => c.transform.position);
-        for (int frame = 0; frame < 5000; frame++)
+        for (int frame = 0; frame < 20000; frame++)
         {
             s.Do("wait 0.02");
             Vector3 from = Pos("satellite");
@@ -31,16 +31,25 @@ public class PlanetHoppingTests
             var bodies = Bodies().Where(c => c.transform != Program.Find("satellite").transform.parent).ToList();
             var speed = bodies.ToDictionary(c => c, c => last.TryGetValue(c, out Vector3 before) ? (c.transform.position - before) * 50 : Vector3.zero);
             foreach (Collider2D c in bodies) last[c] = c.transform.position;
-            // Whether the satellite, flying straight on, touches body c at time t.
-            Func<Collider2D, float, float, bool> touches = (c, t, margin) =>
+            // Where body c will be at time t.
+            Func<Collider2D, float, Vector3> at = (c, t) =>
             {
-                Vector3 p = c.transform.position + speed[c] * t, size = c.bounds.size;
+                Vector3 p = c.transform.position + speed[c] * t;
                 if (c.GetComponent<MoveRocks>() != null)
                 {
                     // Rocks turn back at -4.83 and 4.62.
                     float u = ((p.y + 4.83f) % 18.9f + 18.9f) % 18.9f;
                     p.y = -4.83f + (u <= 9.45f ? u : 18.9f - u);
                 }
+                // Planets jump from one end of their run to the other at -6.33 and 6.74.
+                else if (c.GetComponent<MovePlanets>() != null || c.GetComponent<RotatePlanets>() != null)
+                    p.y = -6.33f + ((p.y + 6.33f) % 13.07f + 13.07f) % 13.07f;
+                return p;
+            };
+            // Whether the satellite, flying straight on, touches body c at time t.
+            Func<Collider2D, float, float, bool> touches = (c, t, margin) =>
+            {
+                Vector3 p = at(c, t), size = c.bounds.size;
                 Vector3 gap = p - (from + (Vector3)(10 * t * d));
                 return c is CircleCollider2D ? Vector3.Distance(gap, Vector3.zero) < size.x / 2 + margin : Math.Abs(gap.x) < size.x / 2 + margin && Math.Abs(gap.y) < size.y / 2 + margin;
             };
@@ -48,9 +57,8 @@ public class PlanetHoppingTests
             float arrival = -1;
             for (float t = 0; t < 3 && arrival < 0; t += 0.02f)
                 if (touches(goal, t, 0)) arrival = t;
-            // Planets jump from one end of their run to the other at -6.33 and 6.74.
-            float goalY = goal.transform.position.y + speed[goal].y * arrival;
-            bool aimed = arrival > 0 && goalY > -5.8f && goalY < 6.2f, blocked = from.y < -4.8f || from.y > 4.8f;
+            float goalY = at(goal, arrival).y;
+            bool aimed = arrival > 0 && goalY > -5.8f && goalY < 6.2f && Math.Abs(speed[goal].y) < 10, blocked = from.y < -4.8f || from.y > 4.8f;
             for (float t = 0; aimed && t < arrival + 0.1f; t += 0.02f)
                 blocked |= bodies.Any(c => c != goal && touches(c, t, 0.8f));
             if (aimed && !blocked)
@@ -117,5 +125,17 @@ public class PlanetHoppingTests
         s.Do("wait 0.5");
         Assert.Equal(distance, Vector3.Distance(Pos("satellite"), Pos("mars")), 3);
         Assert.NotEqual(side, Pos("satellite") - Pos("mars"));
+
+        // A launch to the upper or lower left, between the sun and the belts, hits the left belt.
+        s = new Session("cap2game1");
+        for (int frame = 0; frame < 500; frame++)
+        {
+            Vector3 from = Pos("satellite");
+            Vector2 d = ((Vector2)(Pos("arrow") - from)).normalized;
+            float sunDistance = Math.Abs(d.x * from.y - d.y * (from.x + 8)), yAtBelt = from.y + d.y / d.x * (-19.5f - from.x);
+            if (d.x < 0 && sunDistance > 2.45f && Math.Abs(yAtBelt) < 7.55f) break;
+            s.Do("wait 0.02");
+        }
+        Assert.Contains("BAD HIT", s.Do("key Space", "wait 3"));
     }
 }
