@@ -144,6 +144,13 @@ public class FindRegionByCarNumber : GeografieGameScript
         }
 
         // The timed-out question still counts towards toAsk because asked was raised in putQ.
+        if (asked >= toAsk)
+        {
+            Debug.Log("END GAME GOOD");
+            ShowFinalScoreText(true);
+            return;
+        }
+
         Invoke("putQ", 2f);
     }
 

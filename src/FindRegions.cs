@@ -108,7 +108,8 @@ public class FindRegions : GeografieGameScript
                     boxSeconds[nameIndex].gameObject.SetActive(false);
                     StartCoroutine(DeselectStar(target,starIndex,10f));
                     // A new name is only drawn while more than two stars remain pickable, so the
-                    // draw loop in StopSpinning has candidates that are not already shown.
+                    // draw loop in StopSpinning has candidates that are not already shown;
+                    // otherwise DeselectStar restarts the box.
                     if(availableStarIndexes.Count>2)
                     {
                         SpinWords(nameIndex);
@@ -151,17 +152,27 @@ public class FindRegions : GeografieGameScript
 		star.GetComponent<ObjectSequence>().setCurrentChildIndex(0);
 		star.transform.GetChild(2).gameObject.SetActive(false);
 		availableStarIndexes.Add(starIndex);
+		// A box cleared while too few stars were pickable is waiting for this one: it spins again.
+		for (var i = 0; i < boxNames.Length; i++)
+		{
+			if (isSpinnings[i] && !randomTexts[i].gameObject.activeSelf && availableStarIndexes.Count > 2)
+			{
+				SpinWords(i);
+				StartCoroutine(StopSpinning(i, Random.Range(5.0f,8.0f)));
+			}
+		}
 	}
 
     /// <summary>
-    /// Returns the box currently showing this star's name, or -1 if none does.
+    /// Returns the box currently showing this star's name, or -1 if none does. A cleared box keeps
+    /// its last index, so only shown names count.
     /// </summary>
     private int GetBoxNameIndex(int starIndex)
     {
         var box = -1;
         for (var i = 0; i < boxNames.Length; i++)
         {
-            if (boxNames[i].CurrentChildIndex == starIndex)
+            if (boxNames[i].gameObject.activeSelf && boxNames[i].CurrentChildIndex == starIndex)
             {
                 box = i;
                 break;
@@ -298,9 +309,9 @@ public class FindRegions : GeografieGameScript
 			// The default goStraightAhead makes the jet continue through the star toward its first
 			// child's position.
 			RedirectJet(starIndex);
+            isSpinnings[index] = true;
             if (availableStarIndexes.Count > 2)
             {
-                isSpinnings[index] = true;
                 SpinWords(index);
                 StartCoroutine(StopSpinning(index, Random.Range(5.0f,8.0f)));
             }

@@ -87,7 +87,9 @@ public class FindRooms : GeografieGameScript
                         roomToFindSound.Play();
                     return;
                 }
-                roomToFindSound = sManager.Play(voicesFXClip[roomToFindIndex * 3 + textIndexes[roomToFindIndex]]);
+                // Before any prompt is chosen there is no clue to play.
+                if (roomToFindIndex >= 0)
+                    roomToFindSound = sManager.Play(voicesFXClip[roomToFindIndex * 3 + textIndexes[roomToFindIndex]]);
             }
         }
     }

@@ -32,7 +32,8 @@ public class GeografieEndGame : MonoBehaviour {
 		goodClips = sManager.addSounds(goodSounds, sManager.getLayerByName("SFX"));
 		badClips = sManager.addSounds(badSounds, sManager.getLayerByName("SFX"));
 
-		soundRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(goodClips);
+		// Drawn over the list that the result plays from.
+		soundRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(gameState ? goodClips : badClips);
 
 
 	continueBtn.GetOrAddComponent<MouseEventSystem>().MouseEvent += continueClick;

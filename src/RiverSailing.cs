@@ -188,8 +188,8 @@ public class RiverSailing : GeografieGameScript
     /// <param name="type"></param>
     private void AnswerBoxClicked(GameObject target, MouseEventType type)
     {
-        // Every mouse event type reaches this handler, since it has no type filter.
-        if (canClick)
+        // Only a completed click answers; hover and press events are ignored.
+        if (type == MouseEventType.CLICK && canClick)
         {
             if (!clickedButtonIndexes.Contains(target))
             {

@@ -736,8 +736,8 @@ public class WeatherForecast : GeografieGameScript
             // symbol, even though the pool may be smaller than needed.
             if (rndSymbolSelect.randomRule.hasNumbersLeft() == false)
                 rndSymbolSelect.randomRule.Reset();
-            // Symbols are random, so the right symbol may not appear on any button, leaving the
-            // round winnable only through lost lives.
+            // Symbols are random; once the weather is drawn below, the right one is put on a
+            // button if none shows it.
             temp.GetComponent<ObjectSequence>().setCurrentChildIndex(rndSymbolSelect.getRandom() - 1);
 
             GameObject tempHelpLine = temp.transform.GetChild(0).gameObject;
@@ -763,6 +763,8 @@ public class WeatherForecast : GeografieGameScript
 
         // get weather type
         currentWeatherIndex = weatherQuestions[currentZoneIndex].weatherQuestionParts[currentZoneQuestion].temperatureTypeIndex;
+        if (!symbolSelects.Any(s => (int)s.GetComponent<ObjectSequence>().CurrentChildIndex == currentWeatherIndex))
+            symbolSelects[UnityEngine.Random.Range(0, symbolSelects.Length)].GetComponent<ObjectSequence>().setCurrentChildIndex(currentWeatherIndex);
 
         // get temperature ( in fact index +-9)
         currentTemperatureNumber = weatherQuestions[currentZoneIndex].weatherQuestionParts[currentZoneQuestion].temperatureGrade;

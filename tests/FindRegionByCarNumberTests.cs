@@ -63,5 +63,11 @@ public class FindRegionByCarNumberTests
         Assert.Equal(3, s.Look("lives").Length);
         s.Do("wait 22.5");
         Assert.Equal(new[] { "final text", "score", "ones", "2" }, s.Look("final text"));
+
+        // The last plate running out of time ends the game too.
+        s = Play();
+        for (int plate = 1; plate < 15; plate++) s.Do("click " + County(s), "wait 1.1");
+        Assert.Contains("TIME UP\nEND GAME GOOD", s.Do("wait 10"));
+        Assert.Equal(new[] { "final text", "score", "tens", "1", "ones", "4" }, s.Look("final text"));
     }
 }

@@ -7,17 +7,18 @@ public class FindRegionsTests
 {
     static readonly string[] Stars = { "Ardeal", "Banat", "Crisana", "Dobrogea", "Moldova", "Muntenia", "Oltenia", "Bucovina" };
 
+    // The star name BOX shows, or null.
+    static string Name(Session s, string box)
+    {
+        string[] seen = s.Look(box);
+        int at = System.Array.IndexOf(seen, "name");
+        return at >= 0 ? seen[at + 1] : null;
+    }
+
     // The star names the boxes show.
     static List<string> Named(Session s)
     {
-        var names = new List<string>();
-        foreach (string box in new[] { "box1", "box2" })
-        {
-            string[] seen = s.Look(box);
-            int at = System.Array.IndexOf(seen, "name");
-            if (at >= 0) names.Add(seen[at + 1]);
-        }
-        return names;
+        return new[] { "box1", "box2" }.Select(box => Name(s, box)).Where(n => n != null).ToList();
     }
 
     static string WaitForName(Session s)
@@ -65,5 +66,17 @@ public class FindRegionsTests
         string unnamed = Stars.First(n => !Named(other).Contains(n));
         Assert.Equal("BAD CLICK\n", other.Do("click " + unnamed));
         Assert.Equal(3, other.Look("lives").Length);
+
+        // box1's star explodes and box2 names it while box1 spins: clicking it clears box2.
+        var late = new Session("cap4game2");
+        string exploded = null;
+        for (int i = 0; i < 20000 && (exploded == null || Name(late, "box1") != null || Name(late, "box2") != exploded); i++)
+        {
+            exploded = Name(late, "box1") ?? exploded;
+            late.Do("wait 0.5");
+        }
+        Assert.Equal(exploded, Name(late, "box2"));
+        late.Do("click " + exploded);
+        Assert.Null(Name(late, "box2"));
     }
 }

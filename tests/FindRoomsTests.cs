@@ -43,7 +43,7 @@ public class FindRoomsTests
     public void Rules()
     {
         var s = new Session("cap1game1");
-        Assert.Equal("", s.Do("click kitchen"));
+        Assert.Equal("", s.Do("click relisten", "click kitchen"));
         Assert.Equal(3, s.Look("lives").Length - 1);
 
         s.Do("click btn_room_0");

@@ -50,6 +50,9 @@ public class RiverSailingTests
     {
         var s = new Session("cap3game1");
         string wrong = Answers(s, River(s.Start), false)[0];
+        // With hover events on, as the menu turns them on, pointing at a button answers nothing.
+        EduUtils.Events.MouseEventProccessor.Instance.captureMouseMouveEvents = true;
+        Assert.Equal("", s.Do("hover " + wrong));
         s.Do("click " + wrong, "wait 1.6");
         Assert.Equal("", s.Do("click " + wrong));
         Assert.Equal(3, s.Look("lives").Length);
