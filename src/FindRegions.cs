@@ -302,6 +302,8 @@ public class FindRegions : GeografieGameScript
             Instantiate(boomEffectPrefab,stars[starIndex].transform.position,Quaternion.identity);
 			// The short wait lets the blast show before the name box is cleared.
 			yield return new WaitForSeconds(0.1f);
+			// A click on the star in that moment has already cleared the box and spun it again.
+			if (isSpinnings[index]) yield break;
 			starNamesInBoxIndexes.Remove(starIndex);
 			boxSeconds[index].gameObject.SetActive(false);
 			highlights[index].SetActive(false);

@@ -15,6 +15,14 @@ public class FindRegionsTests
         return at >= 0 ? seen[at + 1] : null;
     }
 
+    // The seconds box1 shows, or null.
+    static string Seconds(Session s)
+    {
+        string[] seen = s.Look("box1");
+        int at = System.Array.IndexOf(seen, "seconds");
+        return at >= 0 ? seen[at + 1] : null;
+    }
+
     // The star names the boxes show.
     static List<string> Named(Session s)
     {
@@ -78,5 +86,14 @@ public class FindRegionsTests
         Assert.Equal(exploded, Name(late, "box2"));
         late.Do("click " + exploded);
         Assert.Null(Name(late, "box2"));
+
+        // A click as box1's count reaches 0 clears it once: its next name stays for its whole count.
+        var last = new Session("cap4game2");
+        for (int i = 0; i < 1000 && Seconds(last) != "0"; i++) last.Do("wait 0.02");
+        last.Do("click " + Name(last, "box1"));
+        for (int i = 0; i < 1000 && Name(last, "box1") == null; i++) last.Do("wait 0.02");
+        string next = Name(last, "box1");
+        last.Do("wait " + (int.Parse(Seconds(last)) - 1));
+        Assert.Equal(next, Name(last, "box1"));
     }
 }
