@@ -206,6 +206,8 @@ public class FindRegionByCarNumber : GeografieGameScript
 
         if (type == MouseEventType.MouseDown)
         {
+            // One press starts the game; a second one before the button hides is ignored.
+            target.GetComponent<MouseEventSystem>().MouseEvent -= PlayButtonClicked;
             StartCoroutine(ButtonClickEffect());
         }
     }

@@ -64,6 +64,11 @@ public class FindRegionByCarNumberTests
         s.Do("wait 22.5");
         Assert.Equal(new[] { "final text", "score", "ones", "2" }, s.Look("final text"));
 
+        // A double click on play starts one game: a plate running out costs one life.
+        s = new Session("cap5game1");
+        s.Do("click play", "click play", "wait 10.3");
+        Assert.Equal(3, s.Look("lives").Length);
+
         // The last plate running out of time ends the game too.
         s = Play();
         for (int plate = 1; plate < 15; plate++) s.Do("click " + County(s), "wait 1.1");
