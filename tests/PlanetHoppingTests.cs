@@ -58,7 +58,9 @@ public class PlanetHoppingTests
             for (float t = 0; t < 3 && arrival < 0; t += 0.02f)
                 if (touches(goal, t, 0)) arrival = t;
             float goalY = at(goal, arrival).y;
-            bool aimed = arrival > 0 && goalY > -5.8f && goalY < 6.2f && Math.Abs(speed[goal].y) < 10, blocked = from.y < -4.8f || from.y > 4.8f;
+            // A planet's first run, from the middle, is slower than the later ones: no aim across its jump then.
+            float straightY = goal.transform.position.y + speed[goal].y * arrival;
+            bool aimed = arrival > 0 && goalY > -5.8f && goalY < 6.2f && Math.Abs(speed[goal].y) < 10 && (Math.Abs(speed[goal].y) > 1.8f || Math.Abs(straightY - goalY) < 0.01f), blocked = from.y < -4.8f || from.y > 4.8f;
             for (float t = 0; aimed && t < arrival + 0.1f; t += 0.02f)
                 blocked |= bodies.Any(c => c != goal && touches(c, t, 0.8f));
             if (aimed && !blocked)
@@ -84,10 +86,19 @@ public class PlanetHoppingTests
         var s = new Session("cap2game1");
         cameraRight = 0;
         string played = "";
+        var passed = new HashSet<string>();
         for (int hops = 0; hops < 30 && !played.Contains("scene: endGame"); hops++)
         {
-            int at = Array.IndexOf(Route, Program.Find("satellite").transform.parent.name);
-            played += Hop(s, at + 1 < Route.Length ? Route[at + 1] : Program.Find("neptune") != null ? "neptune" : "black hole");
+            string home = Program.Find("satellite").transform.parent.name;
+            int at = Array.IndexOf(Route, home);
+            string next = Route.Skip(at + 1).FirstOrDefault(p => !passed.Contains(p)) ?? (Program.Find("neptune") != null ? "neptune" : "black hole");
+            try { played += Hop(s, next); }
+            // A planet that turns in time with its drift points right only as it jumps: go back and pass it by.
+            catch (Exception e) when (e.Message.StartsWith("no clear shot") && at >= 0)
+            {
+                passed.Add(home);
+                played += Hop(s, at > 0 ? Route[at - 1] : "earth");
+            }
         }
         Assert.True(Regex.Matches(played, "Planet landed").Count >= 10, played);
         s.AssertEnded(played, true);
