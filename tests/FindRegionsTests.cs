@@ -7,26 +7,18 @@ public class FindRegionsTests
 {
     static readonly string[] Stars = { "Ardeal", "Banat", "Crisana", "Dobrogea", "Moldova", "Muntenia", "Oltenia", "Bucovina" };
 
-    // The star name BOX shows, or null.
-    static string Name(Session s, string box)
+    // What PART of BOX shows (its star name, or its seconds), or null.
+    static string Shown(Session s, string box, string part = "name")
     {
         string[] seen = s.Look(box);
-        int at = System.Array.IndexOf(seen, "name");
-        return at >= 0 ? seen[at + 1] : null;
-    }
-
-    // The seconds box1 shows, or null.
-    static string Seconds(Session s)
-    {
-        string[] seen = s.Look("box1");
-        int at = System.Array.IndexOf(seen, "seconds");
+        int at = System.Array.IndexOf(seen, part);
         return at >= 0 ? seen[at + 1] : null;
     }
 
     // The star names the boxes show.
     static List<string> Named(Session s)
     {
-        return new[] { "box1", "box2" }.Select(box => Name(s, box)).Where(n => n != null).ToList();
+        return new[] { "box1", "box2" }.Select(box => Shown(s, box)).Where(n => n != null).ToList();
     }
 
     static string WaitForName(Session s)
@@ -78,22 +70,22 @@ public class FindRegionsTests
         // box1's star explodes and box2 names it while box1 spins: clicking it clears box2.
         var late = new Session("cap4game2");
         string exploded = null;
-        for (int i = 0; i < 20000 && (exploded == null || Name(late, "box1") != null || Name(late, "box2") != exploded); i++)
+        for (int i = 0; i < 20000 && (exploded == null || Shown(late, "box1") != null || Shown(late, "box2") != exploded); i++)
         {
-            exploded = Name(late, "box1") ?? exploded;
+            exploded = Shown(late, "box1") ?? exploded;
             late.Do("wait 0.5");
         }
-        Assert.Equal(exploded, Name(late, "box2"));
+        Assert.Equal(exploded, Shown(late, "box2"));
         late.Do("click " + exploded);
-        Assert.Null(Name(late, "box2"));
+        Assert.Null(Shown(late, "box2"));
 
         // A click as box1's count reaches 0 clears it once: its next name stays for its whole count.
         var last = new Session("cap4game2");
-        for (int i = 0; i < 1000 && Seconds(last) != "0"; i++) last.Do("wait 0.02");
-        last.Do("click " + Name(last, "box1"));
-        for (int i = 0; i < 1000 && Name(last, "box1") == null; i++) last.Do("wait 0.02");
-        string next = Name(last, "box1");
-        last.Do("wait " + (int.Parse(Seconds(last)) - 1));
-        Assert.Equal(next, Name(last, "box1"));
+        for (int i = 0; i < 1000 && Shown(last, "box1", "seconds") != "0"; i++) last.Do("wait 0.02");
+        last.Do("click " + Shown(last, "box1"));
+        for (int i = 0; i < 1000 && Shown(last, "box1") == null; i++) last.Do("wait 0.02");
+        string next = Shown(last, "box1");
+        last.Do("wait " + (int.Parse(Shown(last, "box1", "seconds")) - 1));
+        Assert.Equal(next, Shown(last, "box1"));
     }
 }
