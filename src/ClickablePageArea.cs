@@ -51,9 +51,8 @@ public class ClickablePageArea : MonoBehaviour
 
         // The collider is added after the sprite is set, so the renderer bounds it copies are
         // already valid.
-        BoxCollider2D _boxCollider = this.gameObject.AddComponent<BoxCollider2D>();
-        Vector3        _size = _areaRenderer.bounds.size;
-        _boxCollider.size = (Vector2)_size;
+        BoxCollider2D boxCollider = this.gameObject.AddComponent<BoxCollider2D>();
+        boxCollider.size = _areaRenderer.bounds.size;
     }
 
     /// <summary>
@@ -83,6 +82,6 @@ public class ClickablePageArea : MonoBehaviour
 
     public void ShowOverlay(bool show)
     {
-        _areaRenderer.color = show ? (Color)_overlayColorVector : (Color)Vector4.zero;
+        _areaRenderer.color = show ? _overlayColorVector : Vector4.zero;
     }
 }

@@ -209,7 +209,7 @@ public class FindRegions : GeografieGameScript
         if (isSpinnings[boxIndex])
         {
             yield return new WaitForSeconds(waitTime);
-            var nextIndex = (int)randomTexts[boxIndex].CurrentChildIndex;
+            var nextIndex = randomTexts[boxIndex].CurrentChildIndex;
             nextIndex++;
             if(nextIndex>=randomTexts[boxIndex].children.Length)
             {
@@ -298,7 +298,7 @@ public class FindRegions : GeografieGameScript
 		if(!isSpinnings[index])
 		{
             sManager.Play(explosionFXClip);
-            var starIndex = (int)boxNames[index].CurrentChildIndex;
+            var starIndex = boxNames[index].CurrentChildIndex;
             Instantiate(boomEffectPrefab,stars[starIndex].transform.position,Quaternion.identity);
 			// The short wait lets the blast show before the name box is cleared.
 			yield return new WaitForSeconds(0.1f);

@@ -388,7 +388,7 @@ public class WeatherForecast : GeografieGameScript
                         // The symbol shown is identified by its sequence child index, the same
                         // value putQ set, so it is compared straight with the weather index from
                         // the data.
-                        int targetIndex = (int)target.GetComponent<ObjectSequence>().CurrentChildIndex;
+                        int targetIndex = target.GetComponent<ObjectSequence>().CurrentChildIndex;
 
                         Debug.Log("targetIndex: " + targetIndex);
 
@@ -403,7 +403,7 @@ public class WeatherForecast : GeografieGameScript
                             GameObject symbolClone = Instantiate(symbolPrefab, target.transform.position, Quaternion.identity);
 
                             // The flying copy shows the same symbol as the clicked button.
-                            symbolClone.GetComponent<ObjectSequence>().setCurrentChildIndex((int)target.GetComponent<ObjectSequence>().CurrentChildIndex);
+                            symbolClone.GetComponent<ObjectSequence>().setCurrentChildIndex(target.GetComponent<ObjectSequence>().CurrentChildIndex);
 
                             float timeToFlyGoodSquare = timeCalc.calcTime(symbolClone.transform.position, currentGoodSquarePosition);
                             symbolClone.gameObject.transform.DOMove(currentGoodSquarePosition, timeToFlyGoodSquare).SetEase(Ease.Linear);
@@ -763,7 +763,7 @@ public class WeatherForecast : GeografieGameScript
 
         // get weather type
         currentWeatherIndex = weatherQuestions[currentZoneIndex].weatherQuestionParts[currentZoneQuestion].temperatureTypeIndex;
-        if (!symbolSelects.Any(s => (int)s.GetComponent<ObjectSequence>().CurrentChildIndex == currentWeatherIndex))
+        if (!symbolSelects.Any(s => s.GetComponent<ObjectSequence>().CurrentChildIndex == currentWeatherIndex))
             symbolSelects[UnityEngine.Random.Range(0, symbolSelects.Length)].GetComponent<ObjectSequence>().setCurrentChildIndex(currentWeatherIndex);
 
         // get temperature ( in fact index +-9)
