@@ -59,7 +59,6 @@ public class FindRegions : GeografieGameScript
         isSpinnings = new bool[boxNames.Length];
         for (var i = 0; i < isSpinnings.Length; i++)
         {
-            isSpinnings[i] = false;
             isSpinnings[i] = true;
         }
         availableStarIndexes = new List<int>();

@@ -69,7 +69,7 @@ public class GeografieCapitolInterface : MonoBehaviour {
     {
         // Reads the 4th character as a one-based digit: "cap3" becomes index 2. Only single-digit
         // chapters fit.
-        Show(int.Parse(buttonName.ToCharArray()[3].ToString()) - 1);
+        Show(int.Parse(buttonName[3].ToString()) - 1);
     }
 
     public void Show(int capitolIndex)

@@ -52,10 +52,8 @@ public class MovePlanets : MonoBehaviour
                 transform.position = new Vector3(transform.position.x, -6.33f, transform.position.z);
             }
 
-            float time2 = timeCalc.calcTime(transform.position, new Vector3(transform.position.x, 6.74f, transform.position.z));
-
-
-            transform.DOMoveY(6.74f, time2).SetEase(Ease.Linear).OnComplete(MovePlanet);
+            time = timeCalc.calcTime(transform.position, new Vector3(transform.position.x, 6.74f, transform.position.z));
+            transform.DOMoveY(6.74f, time).SetEase(Ease.Linear).OnComplete(MovePlanet);
         }
     }
 }

@@ -114,7 +114,7 @@ public class PlanetHopping : GeografieGameScript
         // Kinematic so physics does not fight the tween to the black hole position.
         satelliteRigidbody.isKinematic = true;
 
-        var effect = Instantiate(goodEffectPrefab, neptune.transform.position, Quaternion.identity);
+        Instantiate(goodEffectPrefab, neptune.transform.position, Quaternion.identity);
 
 
         satellite.transform.DOMove(blackHole.transform.position, 2f).SetEase(Ease.Linear).OnComplete(EndGame);
@@ -159,7 +159,7 @@ public class PlanetHopping : GeografieGameScript
         satelliteRigidbody.angularVelocity = 0;
         satelliteRigidbody.isKinematic = true;
 
-        var effect = Instantiate(goodEffectPrefab, blackHole.transform.position, Quaternion.identity);
+        Instantiate(goodEffectPrefab, blackHole.transform.position, Quaternion.identity);
 
         satellite.transform.DOMove(blackHole.transform.position, 2f).SetEase(Ease.Linear).OnComplete(StartLevelTwo);
 

@@ -8,9 +8,7 @@ static class RandomCarLetter
     {
         // Next's upper bound is exclusive, so num is 0 to 25.
         int num = _random.Next(0, 26); // Zero to 25
-        // Adding 65 gives an uppercase 'A' through 'Z'.
-        char let = (char)(65 + num);
-
-        return let;
+        // Adding it to 'A' gives an uppercase 'A' through 'Z'.
+        return (char)('A' + num);
     }
 }

@@ -33,7 +33,6 @@ public class RotatePlanets : MonoBehaviour {
             // chains the next leg indefinitely.
             float secs = timeCalc.calcTime(transform.position, new Vector3(transform.position.x, -6.33f, transform.position.z));
             transform.DOMoveY(-6.33f, secs).SetEase(Ease.Linear).OnComplete(MovePlanet);
-            return;
         }
         else
         {

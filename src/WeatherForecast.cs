@@ -453,7 +453,7 @@ public class WeatherForecast : GeografieGameScript
         temperatureNumbers[goodSquareIndex].setCurrentChildIndex(0);
         // Handlers are added each time a box opens; OKButtonClicked removes them on success,
         // otherwise repeated adds would fire a handler more than once per click.
-        temperaturePlusButtons[goodSquareIndex].GetOrAddComponent<MouseEventSystem>().MouseEvent += PlusButtonClicked;;
+        temperaturePlusButtons[goodSquareIndex].GetOrAddComponent<MouseEventSystem>().MouseEvent += PlusButtonClicked;
         temperatureMinusButtons[goodSquareIndex].GetOrAddComponent<MouseEventSystem>().MouseEvent += MinusButtonClicked;
         temperatureOKButtons[goodSquareIndex].GetOrAddComponent<MouseEventSystem>().MouseEvent += OKButtonClicked;
     }
