@@ -249,11 +249,11 @@ public class FindRegions : GeografieGameScript
             {
                 rndJetSpawnPoint.randomRule.Reset();
             }
-            var index_1 = rndJetSpawnPoint.getRandom(false) - 1;
-            GameObject jetClone = Instantiate(jetPrefab, jetSpawnPoints[index_1].position, Quaternion.identity);
+            var spawnPointIndex = rndJetSpawnPoint.getRandom(false) - 1;
+            GameObject jetClone = Instantiate(jetPrefab, jetSpawnPoints[spawnPointIndex].position, Quaternion.identity);
             int exitDirection;
 			// Each spawn point maps to the opposite exit: 0 to 3, 1 to 2, 2 to 1, 3 to 0.
-			switch(index_1)
+			switch(spawnPointIndex)
 			{
                 case 0:
                     exitDirection = 3;

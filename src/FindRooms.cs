@@ -35,7 +35,7 @@ public class FindRooms : GeografieGameScript
     public GameObject relistenButton;
     public bool canClick;
 
-    private EduUtils.GameUtil.Randomizer rndText;
+    private Randomizer rndText;
     private List<GameObject> clickedRooms = null;
     private AudibleSound roomToFindSound;
     private int score = 0;

@@ -32,7 +32,7 @@ public class RecreateMap : GeografieGameScript
 	private int currentGoodPieceIndex;
 	private List<GameObject> clickedPieces;
 	private List<GameObject> instantiatedPieces;
-	private TimeCalculator timCalc = new TimeCalculator(1f,0.1f);
+	private TimeCalculator timeCalc = new TimeCalculator(1f,0.1f);
     private SoundManager sManager;
     private SoundClip goodFXClip, badFXClip, bgClip;
 	
@@ -107,7 +107,7 @@ public class RecreateMap : GeografieGameScript
 				seq.setCurrentChildIndex(currentGoodPieceIndex);
 				instantiatedPieces.Add(pieceClone);
 				sets[currentLevel].elements[currentGoodPieceIndex].SetActive(false);
-				var time = timCalc.calcTime(target.transform.position, sets[currentLevel].elements[currentGoodPieceIndex].transform.position); 
+				var time = timeCalc.calcTime(target.transform.position, sets[currentLevel].elements[currentGoodPieceIndex].transform.position); 
 				pieceClone.transform.DOMove(sets[currentLevel].elements [currentGoodPieceIndex].transform.position,time).SetEase(Ease.Linear);
 				seq.CurrentChild.transform.DOScale(Vector3.one,time).SetEase(Ease.Linear);
 				// Waits just past the flight time so the next question starts after the piece

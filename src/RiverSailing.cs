@@ -6,7 +6,6 @@ using EduUtils.Visual;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Random = EduUtils.GameUtil.Randomizer;
 /// <summary>
 /// This class controls load and behaviour prefab for session river sailing
 /// </summary>
@@ -97,22 +96,22 @@ public class RiverSailing : GeografieGameScript
     /// <summary>
     /// This is main randomizer for good river index
     /// </summary>
-    private Random rndGoodRiver;
+    private Randomizer rndGoodRiver;
 
     /// <summary>
     /// This is randomizer for randoming exactly three rivers inc. good one
     /// </summary>
-    private Random rndRiver;
+    private Randomizer rndRiver;
 
     /// <summary>
     /// This is randomizer for random generate correct answer box index
     /// </summary>
-    private Random rndAnswerBox;
+    private Randomizer rndAnswerBox;
 
     /// <summary>
     /// This is list that stores buttons that the user has clicked as answer
     /// </summary>
-    private List<GameObject> clickedButtonIndexes;
+    private List<GameObject> clickedButtons;
 
     /// <summary>
     /// How many questions asked with the same level
@@ -163,7 +162,7 @@ public class RiverSailing : GeografieGameScript
         }
 
         // set randomizer
-        rndGoodRiver = new Random(
+        rndGoodRiver = new Randomizer(
         min: 1,
         max: rivers[currentLvl].Length
         );
@@ -191,7 +190,7 @@ public class RiverSailing : GeografieGameScript
         // Only a completed click answers; hover and press events are ignored.
         if (type == MouseEventType.CLICK && canClick)
         {
-            if (!clickedButtonIndexes.Contains(target))
+            if (!clickedButtons.Contains(target))
             {
                 canClick = false;
                 int answerBoxIndex = System.Array.IndexOf(buttons,target);
@@ -216,7 +215,7 @@ public class RiverSailing : GeografieGameScript
                 {
                     Debug.Log("BAD CLICK");
                     sManager.Play(badFXClip);
-                    clickedButtonIndexes.Add(target);
+                    clickedButtons.Add(target);
 
                     if (lifeHUD.decreaseLifes() == 0)
                     {
@@ -310,7 +309,7 @@ public class RiverSailing : GeografieGameScript
                 return;
             }
             // Each level has its own river set, so the randomizer is rebuilt for the new range.
-            rndGoodRiver = new Random(
+            rndGoodRiver = new Randomizer(
                 min: 1,
                 max: rivers[currentLvl].Length
                 );
@@ -335,14 +334,14 @@ public class RiverSailing : GeografieGameScript
         // if not player current stuck I generate all again
         if (!badClick)
         {
-            clickedButtonIndexes = new List<GameObject>();
+            clickedButtons = new List<GameObject>();
 
-            rndRiver = new Random(
+            rndRiver = new Randomizer(
         min: 1,
         max: rivers[currentLvl].Length
         );
 
-            rndAnswerBox = new Random(
+            rndAnswerBox = new Randomizer(
         min: 1,
         max: buttons.Length
         );

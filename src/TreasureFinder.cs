@@ -78,7 +78,7 @@ public class TreasureFinder : GeografieGameScript
 
 	SoundClip goodFXClip;
 	SoundClip badFXClip;
-	SoundClip clickFXClip;
+	SoundClip moveFXClip;
 	SoundClip bgClip;
 
 	void Start ()
@@ -91,7 +91,7 @@ public class TreasureFinder : GeografieGameScript
 
 		goodFXClip = sManager.addSound (goodFX, "SFX");
 		badFXClip = sManager.addSound (badFX, "SFX");
-		clickFXClip = sManager.addSound (moveFX, "SFX");
+		moveFXClip = sManager.addSound (moveFX, "SFX");
 
 		sManager.Play (bgClip).loop = true;
 
@@ -153,7 +153,7 @@ public class TreasureFinder : GeografieGameScript
 			// Re-parenting first and tweening to local zero makes the marker land exactly on the
 			// new cell regardless of its world position.
 			spot.transform.parent = grid [spotXCoord] [spotYCoord].transform;
-			sManager.Play(clickFXClip);
+			sManager.Play(moveFXClip);
 			spot.transform.DOLocalMove (Vector3.zero, moveSpeed).SetEase (Ease.Linear).OnComplete (() => {
 				CheckMove (CoordinateUtils.UP);
 			});
@@ -171,7 +171,7 @@ public class TreasureFinder : GeografieGameScript
 		if (spotYCoord < grid.cols - 1) {
 			spotYCoord++;
 			spot.transform.parent = grid [spotXCoord] [spotYCoord].transform;
-			sManager.Play(clickFXClip);
+			sManager.Play(moveFXClip);
 			spot.transform.DOLocalMove (Vector3.zero, moveSpeed).SetEase (Ease.Linear).OnComplete (() => {
 				CheckMove (CoordinateUtils.RIGHT);
 			});
@@ -187,7 +187,7 @@ public class TreasureFinder : GeografieGameScript
 		if (spotXCoord < grid.rows - 1) {
 			spotXCoord++;
 			spot.transform.parent = grid [spotXCoord] [spotYCoord].transform;
-			sManager.Play(clickFXClip);
+			sManager.Play(moveFXClip);
 			spot.transform.DOLocalMove (Vector3.zero, moveSpeed).SetEase (Ease.Linear).OnComplete (() => {
 				CheckMove (CoordinateUtils.DOWN);
 			});
@@ -203,7 +203,7 @@ public class TreasureFinder : GeografieGameScript
 		if (spotYCoord > 0) {
 			spotYCoord--;
 			spot.transform.parent = grid [spotXCoord] [spotYCoord].transform;
-			sManager.Play(clickFXClip);
+			sManager.Play(moveFXClip);
 			spot.transform.DOLocalMove (Vector3.zero, moveSpeed).SetEase (Ease.Linear).OnComplete (() => {
 				CheckMove (CoordinateUtils.LEFT);
 			});

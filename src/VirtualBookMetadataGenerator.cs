@@ -9,9 +9,9 @@ public class VirtualBookMetadataGenerator : AbstractMetadataGenerator
     /// </summary>
     public override string Generate(DrawnArea area, int leftPageNumber, int indexOnPage)
     {
-        var getter = area.Side == DrawnArea.PageSide.Left ? leftPageNumber : leftPageNumber + 1;
-        var flatIndex = indexOnPage + 1;
-        return string.Format("{0}_{1}", getter, flatIndex);
+        var pageNumber = area.Side == DrawnArea.PageSide.Left ? leftPageNumber : leftPageNumber + 1;
+        var areaNumber = indexOnPage + 1;
+        return string.Format("{0}_{1}", pageNumber, areaNumber);
     }
 
     public override void Reset()

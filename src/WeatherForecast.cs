@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Random = EduUtils.GameUtil.Randomizer;
 
 /// <summary>
 /// This class controls the behaviour for weather forecast game
@@ -121,17 +120,17 @@ public class WeatherForecast : GeografieGameScript
     /// <summary>
     /// This is main randomizer, for random generate squares
     /// </summary>
-    private Random rndSymbolSelect;
+    private Randomizer rndSymbolSelect;
 
     /// <summary>
     /// This is random generate random generate temperature types for squares
     /// </summary>
-    private Random rndCurrentZone;
+    private Randomizer rndCurrentZone;
 
     /// <summary>
     /// This is random generate random generate questions for squares
     /// </summary>
-    private Random rndCurrentZoneQuestion;
+    private Randomizer rndCurrentZoneQuestion;
 
     /// <summary>
     /// This is current zone index(0-7)
@@ -262,7 +261,7 @@ public class WeatherForecast : GeografieGameScript
         }
 
         // Randomizers set
-        rndSymbolSelect = new Random(
+        rndSymbolSelect = new Randomizer(
         min: 1,
         max: symbolSelects[0].GetComponent<ObjectSequence>().children.Length
         );
@@ -270,14 +269,14 @@ public class WeatherForecast : GeografieGameScript
         // The randomizers return values from min to max, and every use subtracts 1 to get a
         // zero-based index. With 8 squares this yields zones 0 to 7, and putQ ends the game once
         // it has no numbers left, so each zone is asked at most once.
-        rndCurrentZone = new Random(
+        rndCurrentZone = new Randomizer(
         min: 1,
         max: squares.Length
         );
 
         // Picks which of the three forecast parts of a zone is asked; it is reset in putQ when
         // exhausted, so the parts cycle rather than ending the game.
-        rndCurrentZoneQuestion = new Random(
+        rndCurrentZoneQuestion = new Randomizer(
         min: 1,
         max: 3
         );
