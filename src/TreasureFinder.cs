@@ -281,7 +281,7 @@ public class TreasureFinder : GeografieGameScript
 			ShowInstruction (currentPathMoveIndex);
 			spotXCoord = grid.rows - 1;
 			spotYCoord = 0;
-			spot.transform.parent = grid [grid.rows - 1] [0].transform;
+			spot.transform.parent = grid [spotXCoord] [spotYCoord].transform;
 			spot.transform.localPosition = Vector3.zero;
 			return;
 		}
