@@ -28,7 +28,7 @@ public class ClickablePageArea : MonoBehaviour
     public void Start()
     {
         this.gameObject.AddComponent<MouseEventSystem>().MouseEvent += OnBookAreaClick;
-        EduUtils.Events.MouseEventProccessor.Instance.captureMouseMouveEvents = true;
+        MouseEventProccessor.Instance.captureMouseMouveEvents = true;
     }
 
     /// <summary>
